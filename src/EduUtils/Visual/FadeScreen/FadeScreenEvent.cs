@@ -1,0 +1,4 @@
+namespace EduUtils.Visual.FadeScreen
+{
+    public delegate void FadeScreenEvent(FadeScreen target, FadeState state);
+}
