@@ -184,8 +184,9 @@ public class ClickTheCorrectArea : FendeTo_MainGameScript
     {
         if (!_questionRandom.randomRule.hasNumbersLeft())
         {
-            // _asked counts finished pictures. Starting from 0 with _toAsk 2, three pictures are
-            // played before die(1).
+            // _asked counts finished pictures, this one included, so _toAsk pictures are played
+            // before die(1).
+            _asked++;
             if (_asked >= _toAsk)
             {
                 Debug.Log("END GAME GOOD!");
@@ -205,7 +206,6 @@ public class ClickTheCorrectArea : FendeTo_MainGameScript
                     }
                 }
 
-                _asked++;
                 LoadDefinition();
             }
         }

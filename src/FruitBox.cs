@@ -77,7 +77,7 @@ public class FruitBox : FendeTo_MainGameScript
         }
 
         List<int> usedFruits = new List<int>();
-        ObjectSequence[] sprites = fruitsParents[currentFruitParentIndex].GetComponentsInChildren<ObjectSequence>();
+        ObjectSequence[] sprites = fruitsParents[currentFruitParentIndex].GetComponentsInChildren<ObjectSequence>(true);
         foreach (ObjectSequence spr in sprites)
         {
             // Redraws until unused so the sprites in one group never repeat a fruit; this never

@@ -124,6 +124,8 @@ public class PipeGameMain : FendeTo_MainGameScript
             }
             CancelInvoke("ResetBubu");
             bubu.setCurrentChildIndex(1);
+            // The sad face returns to normal after a second.
+            Invoke("ResetBubu", 1f);
             Debug.Log("Bad1");
             _badFXSoundclip.Play();
         }
@@ -140,13 +142,13 @@ public class PipeGameMain : FendeTo_MainGameScript
         //move to end
 
         _bubu.transform.DOComplete();
-        // After the last level, die(1) is called and the fade below still runs.
         _currentLevelIndex++;
 
         if (_currentLevelIndex>=_pipeLevels.Length)
         {
             Debug.Log("END GAME GOOD!");
             die(1);
+            return;
         }
 
         // The next level is shown from OnFade when the fade crosses.
