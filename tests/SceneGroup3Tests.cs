@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 7's Fridge, FruitBox, ProtectKidFromRain, SensoryOrgansRecognitionGame and
+/// Fridge, FruitBox, ProtectKidFromRain, SensoryOrgansRecognitionGame and
 /// VegetablePicker, played through the example host.
 /// </summary>
 public class SceneGroup3Tests
