@@ -126,4 +126,21 @@ public class PipeGameTests
         Assert.Contains("END GAME GOOD!", text);
         Assert.Equal(0, UnityEngine.Object.FindObjectOfType<FadeScreen>().GetComponent<SpriteRenderer>().DOKill());
     }
+
+    [Fact]
+    public void DoFillDrawsTheRouteAsSegmentsUnderLineHolder()
+    {
+        Load();
+        Play.Run(null, Connect(0));
+        PipeGamePoint point = UnityEngine.Object.FindObjectOfType<PipeGamePoint>();
+
+        point.StartCoroutine(point.DoFill());
+        Play.Run(null, "wait 2.1");
+
+        // Start station, three pipes and the end station: four segments, the last one at the end.
+        Transform holder = GameObject.Find("lineHolder").transform;
+        Assert.Equal(4, holder.childCount);
+        Assert.Equal(Host.Find("level1/start").transform.position, holder.GetChild(0).GetComponent<LineRenderer>().GetPosition(0));
+        Assert.Equal(Host.Find("level1/end").transform.position, holder.GetChild(3).GetComponent<LineRenderer>().GetPosition(1));
+    }
 }
