@@ -29,8 +29,6 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) => Simulation.coroutines.FindAll(c => c == routine).ForEach(Simulation.Stop);
 
-        public void StopAllCoroutines() => Simulation.coroutines.FindAll(c => c.owner == this).ForEach(Simulation.Stop);
-
         public void Invoke(string methodName, float time) => Simulation.invokes.Add(new Simulation.Timer { target = this, method = methodName, due = Simulation.now + time });
 
         public void CancelInvoke(string methodName) => Simulation.invokes.RemoveAll(i => i.target == this && i.method == methodName);
