@@ -6,7 +6,6 @@ namespace UnityEngine
     public class BoxCollider2D : Component
     {
         public Vector2 size = new Vector2(1f, 1f);
-        public Vector2 offset;
 
         // World AABB of the box after the transform's z rotation and lossy scale (zero depth at the object's z).
         public Bounds bounds
@@ -15,10 +14,9 @@ namespace UnityEngine
             {
                 Vector3 scale = transform.lossyScale;
                 float angle = transform.eulerAngles.z;
-                Vector3 center = transform.position + Transform.Rotate(Transform.Scale(scale, offset), angle);
                 float hx = Math.Abs(scale.x * size.x) / 2f, hy = Math.Abs(scale.y * size.y) / 2f;
                 float sin = Math.Abs(Transform.Sin(angle)), cos = Math.Abs(Transform.Sin(angle + 90f));
-                return new Bounds(center, new Vector3(2f * (cos * hx + sin * hy), 2f * (sin * hx + cos * hy), 0f));
+                return new Bounds(transform.position, new Vector3(2f * (cos * hx + sin * hy), 2f * (sin * hx + cos * hy), 0f));
             }
         }
     }
