@@ -28,8 +28,8 @@ public class NavigationTests
 
         string output = Play.Run(null, "click cap2game1", "wait 1.5");
 
-        Assert.NotEqual(Color.white, GameObject.Find("cap2game1").GetComponent<SpriteRenderer>().color);
-        Assert.Equal(Color.white, GameObject.Find("cap1game1").GetComponent<SpriteRenderer>().color);
+        Assert.NotEqual(Color.white, Host.Find("cap2game1").GetComponent<SpriteRenderer>().color);
+        Assert.Equal(Color.white, Host.Find("cap1game1").GetComponent<SpriteRenderer>().color);
         Assert.True(buyBox.activeSelf);
         Assert.DoesNotContain("movie", output);
         Assert.Equal("Interface", SceneManager.GetActiveScene().name);

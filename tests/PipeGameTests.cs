@@ -138,7 +138,7 @@ public class PipeGameTests
         Play.Run(null, "wait 2.1");
 
         // Start station, three pipes and the end station: four segments, the last one at the end.
-        Transform holder = GameObject.Find("lineHolder").transform;
+        Transform holder = Host.Find("lineHolder").transform;
         Assert.Equal(4, holder.childCount);
         Assert.Equal(Host.Find("level1/start").transform.position, holder.GetChild(0).GetComponent<LineRenderer>().GetPosition(0));
         Assert.Equal(Host.Find("level1/end").transform.position, holder.GetChild(3).GetComponent<LineRenderer>().GetPosition(1));

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject (engine stub: no renderer): components, activity, messages, Find.
+// Stand-in for UnityEngine.GameObject (engine stub: no renderer): components, activity, messages.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -89,31 +89,6 @@ namespace UnityEngine
                     Simulation.Call((MonoBehaviour)c, methodName);
                 }
             }
-        }
-
-        // Finds an active scene object by name, or by a "parent/child" path ("/root/child" from a root).
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.TrimStart('/').Split('/');
-            foreach (GameObject go in Simulation.objects)
-            {
-                if (!go.activeInHierarchy || go.InPrefab)
-                {
-                    continue;
-                }
-                Transform t = go.transform;
-                int i = parts.Length - 1;
-                while (i >= 0 && t != null && t.name == parts[i])
-                {
-                    t = t.parent;
-                    i--;
-                }
-                if (i < 0 && (!name.StartsWith("/") || t == null))
-                {
-                    return go;
-                }
-            }
-            return null;
         }
     }
 }

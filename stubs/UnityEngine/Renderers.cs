@@ -56,26 +56,12 @@ namespace UnityEngine
     {
         public float duration = 1f;
         double startTime;
-        bool playing;
 
         internal override void Awaken()
         {
-            Play();
-        }
-
-        public void Play()
-        {
             startTime = Simulation.now;
-            playing = true;
         }
 
-        public void Stop()
-        {
-            playing = false;
-        }
-
-        public bool isPlaying => playing && Simulation.now < startTime + duration - 1e-4;
-
-        public bool IsAlive() => isPlaying;
+        public bool IsAlive() => Simulation.now < startTime + duration - 1e-4;
     }
 }

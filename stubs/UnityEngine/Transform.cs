@@ -94,20 +94,8 @@ namespace UnityEngine
 
         public int GetSiblingIndex() => parentTransform == null ? Simulation.SceneRoots().IndexOf(gameObject) : parentTransform.children.IndexOf(this);
 
-        // Finds a direct child by name, or a descendant by an "a/b" path; inactive ones too.
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (string part in path.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t == null)
-                {
-                    return null;
-                }
-            }
-            return t;
-        }
+        // Finds a direct child by name, inactive ones too.
+        public Transform Find(string childName) => children.Find(c => c.name == childName);
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
