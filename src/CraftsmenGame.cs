@@ -169,7 +169,7 @@ public class CraftsmenGame : FendeTo_MainGameScript {
     }
 
     private IEnumerator DoFade(GameObject target) {
-        target.GetComponent<SpriteRenderer>().DOFade(0, 0.5f).WaitForCompletion();
+        yield return target.GetComponent<SpriteRenderer>().DOFade(0, 0.5f).WaitForCompletion();
         yield return new WaitForEndOfFrame();
         _canClick = true;
     }

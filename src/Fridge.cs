@@ -132,8 +132,8 @@ public class Fridge : FendeTo_MainGameScript
 
     private void ItemsClicked(ObjectSequence target, MouseEventType type)
     {
-        // A shelf item already picked wrongly is ignored this round.
-        if (type == MouseEventType.CLICK && canClick && !badItems.Contains(target))
+        // A shelf item already picked wrongly costs nothing more this round while it is still wrong.
+        if (type == MouseEventType.CLICK && canClick)
         {
             if (target.CurrentChildIndex == itemsOnList[currentListItemIndex].CurrentChildIndex)
             {
@@ -163,7 +163,7 @@ public class Fridge : FendeTo_MainGameScript
                 });
                     
             }
-            else
+            else if (!badItems.Contains(target))
             {
                 if (lifeHUD.decreaseLifes() <= 0)
                 {

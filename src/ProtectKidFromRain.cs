@@ -55,7 +55,7 @@ public class ProtectKidFromRain : FendeTo_MainGameScript
     EduUtils.Sound.SoundClip _thunderFXSoundclip;
     EduUtils.Sound.SoundClip _rainFXSoundclip;
 
-    bool _canClick = true;
+    bool _canClick = false;
     bool _lightningActive;
 
     Transform _cloud;
@@ -111,6 +111,7 @@ public class ProtectKidFromRain : FendeTo_MainGameScript
     
     IEnumerator DoCloudLightning(ObjectSequence cloud)
     {
+        _canClick = false;
         foreach(var kid in _spawnedKids)
         {
             kid.CloseUmbrella();

@@ -100,6 +100,16 @@ public class SceneGroup2Tests
     }
 
     [Fact]
+    public void CraftsmenGameChosenToolCountsNothingWhileTheTradespersonFades()
+    {
+        Play.Run("cap2game2");
+        string chosen = "click " + Tools(true)[0];
+        string output = Play.Run(null, chosen, "wait 1.6", chosen, "wait 2.5");
+        Assert.Single(output.Split('\n'), l => l.StartsWith("GOOD!"));
+        Assert.DoesNotContain("END GAME GOOD", output);
+    }
+
+    [Fact]
     public void FindTheRightSquarelWinsWithTheTwins()
     {
         Assert.Contains("movie c2o3g.mp4", PlayToEnd("cap2game3", o => new[] { "click " + Bottoms(true)[0] }, "wait 1.2"));
@@ -125,7 +135,8 @@ public class SceneGroup2Tests
     public void CraftsmenGameWrongToolCostsOneLifeButNotWhenClickedAgain()
     {
         Play.Run("cap2game2");
-        Play.Run(null, "click " + Tools(false)[0]);
+        // Clicks reopen once the wrong tool has faded out.
+        Play.Run(null, "click " + Tools(false)[0], "wait 0.6");
         Assert.Equal(2, Lives());
         Play.Run(null, "click " + Tools(false)[0]);
         Assert.Equal(2, Lives());
@@ -163,7 +174,7 @@ public class SceneGroup2Tests
     public void CraftsmenGameLastLifeLosesTheGame()
     {
         Play.Run("cap2game2");
-        string output = Play.Run(null, Tools(false).Select(t => "click " + t).Append("wait 0.1").ToArray());
+        string output = Play.Run(null, Tools(false).Select(t => "click " + t + "\nwait 0.6").SelectMany(c => c.Split('\n')).ToArray());
         Assert.Contains("movie c2o2b.mp4", output);
     }
 

@@ -52,12 +52,14 @@ public class SceneGroup3Tests
     }
 
     [Fact]
-    public void FridgeListIsPickedInOrder()
+    public void FridgeListIsPickedInOrderAndAnEarlyPickCountsOnItsTurn()
     {
         Play.Run("cap2game4");
         Assert.Contains("Bad click!", Play.Run(null, FridgePick(1)));
         Assert.Contains("Good click!", Play.Run(null, FridgePick(0)));
         Assert.NotNull(Host.Find("check1"));
+        Assert.Contains("Good click!", Play.Run(null, "wait 2.1", FridgePick(1)));
+        Assert.Equal(2, Lives());
     }
 
     // FruitBox: the index of the group shown this round.
@@ -129,6 +131,16 @@ public class SceneGroup3Tests
         }
         Assert.DoesNotContain("BAD!", output);
         Assert.Contains("movie c3o4g.mp4", output);
+    }
+
+    [Fact]
+    public void ProtectKidFromRainTakesNoTapBeforeEachCloudShakes()
+    {
+        string[] tapAll = { "click kid 1", "click kid 2", "click kid 3" };
+        string output = Play.Run("cap3game4", tapAll);
+        output += WaitUntilRaining(true) + WaitUntilRaining(false) + Play.Run(null, tapAll);
+        Assert.DoesNotContain("GOOD!", output);
+        Assert.Equal(-1, RainingCloud());
     }
 
     [Fact]
