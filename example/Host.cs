@@ -60,7 +60,13 @@ public static class Host
             case "click":
             case "enter":
             case "exit":
-                GameObject target = words.Length > 1 ? Find(words[1], words.Length > 2 ? int.Parse(words[2]) : 1) : null;
+                int n = 1;
+                if (words.Length > 2 && !int.TryParse(words[2], out n))
+                {
+                    Console.WriteLine(words[0] + " takes a number after the name: " + words[2]);
+                    return;
+                }
+                GameObject target = words.Length > 1 ? Find(words[1], n) : null;
                 if (target == null)
                 {
                     Console.WriteLine("no active object: " + (words.Length > 1 ? words[1] : ""));

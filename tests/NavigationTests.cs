@@ -20,6 +20,15 @@ public class NavigationTests
     }
 
     [Fact]
+    public void AWordForTheObjectsNumberIsReportedAndTheHostGoesOn()
+    {
+        string output = Play.Run("Interface", "click cap1game1 first", "click cap1game1", "wait 1.5");
+
+        Assert.Contains("click takes a number after the name: first", output);
+        Assert.Contains("movie c1i1.mp4", output);
+    }
+
+    [Fact]
     public void LockedChapterIsGreyAndOpensTheBuyBox()
     {
         Play.Run("Interface");

@@ -86,10 +86,10 @@ public class SceneGroup2Tests
     }
 
     [Fact]
-    public void ClickTheCorrectAreaEndsAfterOnePictureWithToAskOne()
+    public void ClickTheCorrectAreaEndsAfterBothPictures()
     {
         string output = PlayToEnd("cap2game1", o => new[] { "click " + Asked(o) }, "wait 1.2");
-        Assert.Equal(3, output.Split('\n').Count(l => l.StartsWith("Good!")));
+        Assert.Equal(6, output.Split('\n').Count(l => l.StartsWith("Good!")));
         Assert.Contains("movie c2o1g.mp4", output);
     }
 
@@ -122,78 +122,52 @@ public class SceneGroup2Tests
     }
 
     [Fact]
-    public void ClickTheCorrectAreaWrongAreaCostsOneLifeButNotWhenClickedAgain()
+    public void ClickTheCorrectAreaWrongAreaCostsOneLifeButNotWhenClickedAgainUntilTheBadMovie()
     {
-        string wrong = WrongAreas(Play.Run("cap2game1"))[0];
-        Play.Run(null, "click " + wrong);
+        string[] wrong = WrongAreas(Play.Run("cap2game1"));
+        Play.Run(null, "click " + wrong[0]);
         Assert.Equal(2, Lives());
-        Play.Run(null, "click " + wrong);
+        Play.Run(null, "click " + wrong[0]);
         Assert.Equal(2, Lives());
+        Assert.Contains("movie c2o1b.mp4", Play.Run(null, "click " + wrong[1], "click " + wrong[0], "wait 0.1"));
     }
 
     [Fact]
-    public void CraftsmenGameWrongToolCostsOneLifeButNotWhenClickedAgain()
+    public void CraftsmenGameWrongToolCostsOneLifeButNotWhenClickedAgainUntilTheBadMovie()
     {
         Play.Run("cap2game2");
+        string[] wrong = Tools(false);
         // Clicks reopen once the wrong tool has faded out.
-        Play.Run(null, "click " + Tools(false)[0], "wait 0.6");
+        Play.Run(null, "click " + wrong[0], "wait 0.6");
         Assert.Equal(2, Lives());
-        Play.Run(null, "click " + Tools(false)[0]);
+        Play.Run(null, "click " + wrong[0]);
         Assert.Equal(2, Lives());
+        Assert.Contains("movie c2o2b.mp4", Play.Run(null, "click " + wrong[1], "wait 0.6", "click " + wrong[2], "wait 0.1"));
     }
 
     [Fact]
-    public void FindTheRightSquarelWrongSquirrelCostsOneLifeButNotWhenClickedAgain()
+    public void FindTheRightSquarelWrongSquirrelCostsOneLifeButNotWhenClickedAgainUntilTheBadMovie()
     {
         Play.Run("cap2game3");
-        Play.Run(null, "click " + Bottoms(false)[0]);
+        string[] wrong = Bottoms(false);
+        Play.Run(null, "click " + wrong[0]);
         Assert.Equal(2, Lives());
-        Play.Run(null, "click " + Bottoms(false)[0]);
+        Play.Run(null, "click " + wrong[0]);
         Assert.Equal(2, Lives());
+        Play.Run(null, "click " + wrong[1], "click " + Bottoms(true)[0], "wait 1.2");
+        Assert.Contains("movie c2o3b.mp4", Play.Run(null, "click " + Bottoms(false)[0], "wait 0.1"));
     }
 
     [Fact]
-    public void FruitJoinGameWrongPairCostsOneLifeButDeselectingNothing()
+    public void FruitJoinGameWrongPairCostsOneLifeButDeselectingNothingUntilTheBadMovie()
     {
         Play.Run("cap3game2");
         Play.Run(null, "click " + Fruits("_intreg")[0], "click " + Fruits("_intreg")[0]);
         Assert.Equal(3, Lives());
-        Play.Run(null, Pair(false).ToArray());
-        Assert.Equal(2, Lives());
-    }
-
-    [Fact]
-    public void ClickTheCorrectAreaLastLifeLosesTheGame()
-    {
-        string[] wrong = WrongAreas(Play.Run("cap2game1"));
-        string output = Play.Run(null, "click " + wrong[0], "click " + wrong[1], "click " + wrong[0], "wait 0.1");
-        Assert.Contains("movie c2o1b.mp4", output);
-    }
-
-    [Fact]
-    public void CraftsmenGameLastLifeLosesTheGame()
-    {
-        Play.Run("cap2game2");
-        string output = Play.Run(null, Tools(false).Select(t => "click " + t + "\nwait 0.6").SelectMany(c => c.Split('\n')).ToArray());
-        Assert.Contains("movie c2o2b.mp4", output);
-    }
-
-    [Fact]
-    public void FindTheRightSquarelLastLifeLosesTheGame()
-    {
-        Play.Run("cap2game3");
-        Play.Run(null, Bottoms(false).Select(b => "click " + b).Append("click " + Bottoms(true)[0]).Append("wait 1.2").ToArray());
-        string output = Play.Run(null, "click " + Bottoms(false)[0], "wait 0.1");
-        Assert.Contains("movie c2o3b.mp4", output);
-    }
-
-    [Fact]
-    public void FruitJoinGameLastLifeLosesTheGame()
-    {
-        Play.Run("cap3game2");
         string[] pair = Pair(false).ToArray();
-        string output = Play.Run(null, pair.Concat(pair).Concat(pair).Append("wait 0.1").ToArray());
-        Assert.Contains("movie c3o2b.mp4", output);
+        Play.Run(null, pair);
+        Assert.Equal(2, Lives());
+        Assert.Contains("movie c3o2b.mp4", Play.Run(null, pair.Concat(pair).Append("wait 0.1").ToArray()));
     }
 
     [Fact]

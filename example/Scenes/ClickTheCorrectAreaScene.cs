@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Scene "cap2game1": two pictures (farm, park) with three areas each; a voice names an area and the
 /// player clicks it. Each area is named after its answer and voice clip, and holds a "mark" (its
-/// first child, hidden once found) and a hidden "bubu". One picture's questions win (_toAsk 1).
+/// first child, hidden once found) and a hidden "bubu". Both pictures' questions win (_toAsk 2).
 /// </summary>
 public static class ClickTheCorrectAreaScene
 {
@@ -21,7 +21,7 @@ public static class ClickTheCorrectAreaScene
         game._lifeHUD = Kit.Lives();
         game._goodEffect = Kit.Stars();
         game._relistenButton = Kit.Sprite("relisten", null, 7, -4).gameObject;
-        game._toAsk = 1;
+        game._toAsk = 2;
         Kit.Close();
     }
 
