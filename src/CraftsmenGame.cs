@@ -86,6 +86,8 @@ public class CraftsmenGame : FendeTo_MainGameScript {
             _spawnedItems.Add(tempSpawned);
         }
         _craftsmen.setCurrentChildIndex(targetJob);
+        // A trade asked again after the pool reset was faded out the last time it was shown.
+        _craftsmen.CurrentChild.GetComponent<SpriteRenderer>().DOFade(1, 0);
         Vector3 from = new Vector3(-12, _craftsmen.transform.position.y);
         _craftsmen.transform.DOMove(_craftsmen.transform.position, 1f, false).From(from, true
                 , false).SetEase(Ease.OutExpo);

@@ -24,7 +24,8 @@ public class PipeLevel : MonoBehaviour {
     public event UnityAction OnPipeClick;
     public event UnityAction OnLevelCompleteAction;
 
-    private void Start() {
+    // Awake, so the grid is scrambled and OnCheck heard before the target point's Start checks it.
+    private void Awake() {
         foreach (var target in _atachedGrid) {
             PipeElementEvent pElEvent = target.gameObject.AddComponent<PipeElementEvent>();
             pElEvent.MouseEvent += PipeClick;

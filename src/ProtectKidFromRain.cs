@@ -201,7 +201,8 @@ public class ProtectKidFromRain : FendeTo_MainGameScript
                 k.OpenUmbrella();
             }
 
-            if (k._kidID == _lightningCloudRandom.randomRule.getLastBlock())
+            // Only opening the struck kid's umbrella counts; closing it again does not.
+            if (k._isUmbrellaOpened && k._kidID == _lightningCloudRandom.randomRule.getLastBlock())
             {
                 // A right umbrella counts only before the strike, not while lightning is active.
                 if (!_lightningActive)

@@ -21,7 +21,7 @@ public class PipeGameTests
 
     /// <summary>
     /// Loads the game with a fixed seed (no level starts already connected) and lets the first
-    /// level's Start scramble its pieces.
+    /// level's Awake scramble its pieces.
     /// </summary>
     private static void Load()
     {

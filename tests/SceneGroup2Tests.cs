@@ -97,6 +97,16 @@ public class SceneGroup2Tests
     public void CraftsmenGameWinsWithTheTradesTools()
     {
         Assert.Contains("movie c2o2g.mp4", PlayToEnd("cap2game2", o => new[] { "click " + Tools(true)[0] }, "wait 2.5"));
+
+        // Six questions over five trades: the sixth asks a trade again, and its tradesperson shows.
+        Play.Run("cap2game2");
+        CraftsmenGame game = UnityEngine.Object.FindObjectOfType<CraftsmenGame>();
+        game.toAsk = 6;
+        for (int i = 0; i < 5; i++)
+        {
+            Play.Run(null, "click " + Tools(true)[0], "wait 2.5");
+        }
+        Assert.Equal(1f, game._craftsmen.CurrentChild.GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]

@@ -147,16 +147,26 @@ public class SceneGroup3Tests
     public void ProtectKidFromRainLosesLivesToTheBadMovie()
     {
         Play.Run("cap3game4");
+        // Stars that end before the strike, so the picked kid can be tapped again in time.
+        Object.FindObjectOfType<ProtectKidFromRain>()._starsFX.GetComponent<ParticleSystem>().duration = 0.5f;
         WaitUntilRaining(true);
         // The second click on the kid just picked is ignored: its umbrella stays open.
         string kid = "click kid " + (RainingCloud() + 1);
         string output = Play.Run(null, kid, kid) + WaitUntilRaining(false);
         Assert.Contains("GOOD!", output);
         Assert.Equal(3, Lives());
+        // Once its stars are gone, a tap closes the picked kid's umbrella: no second star, and the
+        // strike costs a life.
+        WaitUntilRaining(true);
+        kid = "click kid " + (RainingCloud() + 1);
+        output = Play.Run(null, kid, "wait 0.6", kid) + WaitUntilRaining(false);
+        Assert.Single(output.Split('\n'), l => l.StartsWith("GOOD!"));
+        Assert.Contains("BAD!", output);
+        Assert.Equal(2, Lives());
         WaitUntilRaining(true);
         output = Play.Run(null, "click kid " + ((RainingCloud() + 1) % 3 + 1)) + WaitUntilRaining(false);
         Assert.Contains("BAD!", output);
-        Assert.Equal(2, Lives());
+        Assert.Equal(1, Lives());
         Assert.Contains("movie c3o4b.mp4", Play.Run(null, "wait 9"));
     }
 
