@@ -144,8 +144,8 @@ public class FruitJoinGame : FendeTo_MainGameScript {
         _firstFruitSelected = null;
         _secondFruitSelected = null;
 
-        // The piece whose name ends in "jumatate" stays put and the other one moves onto it.
-        Transform _fruitToMove = _firstFruitSelectedCache.name.EndsWith("jumatate") ? _firstFruitSecondCache.transform : _firstFruitSelectedCache.transform;
+        // The piece whose name holds "jumatate" stays put and the other one moves onto it.
+        Transform _fruitToMove = _firstFruitSelectedCache.name.Contains("jumatate") ? _firstFruitSecondCache.transform : _firstFruitSelectedCache.transform;
         Transform _fruitTarget = _fruitToMove == _firstFruitSelectedCache.transform ? _firstFruitSecondCache.transform : _firstFruitSelectedCache.transform;
 
         //Moving Animation

@@ -58,12 +58,12 @@ public class LineDrawer : MonoBehaviour
 
             LineRenderer lr = line.AddComponent<LineRenderer>();
             lr.positionCount = 2;
-            lr.widthMultiplier = 0.5f;
-            lr.startColor = Color.green;
-            lr.endColor = Color.green;
-            lr.numCapVertices = 10;
+            lr.widthMultiplier = widthMultiplier;
+            lr.startColor = startColor;
+            lr.endColor = endColor;
+            lr.numCapVertices = numCapVertices;
             lr.material = lineMaterial;
-            lr.sortingLayerName = "foreground2";
+            lr.sortingLayerName = sortingLayerName;
             lr.sortingOrder = 5; //on top of the other sprites?
 
             lr.SetPosition(0, linePoints[0]);

@@ -265,10 +265,11 @@ public class PipeGamePoint : MonoBehaviour
         if (_atachedGrid == null)
             _atachedGrid = _pipeLevelManager.GetComponentInChildren<PipeElementGrid>();
 
-        // Every element of the grid is collected.
+        // Only the grid elements of the asked type are collected.
         foreach (PipeElement element in _atachedGrid)
         {
-            types.Add(element);
+            if (element._type == pipeType)
+                types.Add(element);
         }
 
         return types.ToArray();

@@ -43,6 +43,8 @@ public static class PipeGameScene
         }
         PipeElement first = grid[0][0];
         first._startsFromGoodStation = true;
+        // The piece left of the end station is the level's END piece.
+        grid[(int)-endY][(int)(endX - 0.5f)]._type = PipeType.END;
 
         PipeLevel pipeLevel = level.AddComponent<PipeLevel>();
         pipeLevel.bubuMoveSpeed = 2f;
