@@ -56,7 +56,7 @@ public class ChooseCorectPictureForLogicString : FendeTo_MainGameScript {
     _fsScreen.FadeEvent += OnFadeDone;
 
     // Passing false to the randomizer appears to allow _pic1 and _pic2 to be drawn equal.
-    _pictureRandom = new Randomizer((System.Array)_picturePrefab.children, false);
+    _pictureRandom = new Randomizer(_picturePrefab.children, false);
 
     StartCoroutine(GenerateLogicalString());
   }
@@ -112,14 +112,14 @@ public class ChooseCorectPictureForLogicString : FendeTo_MainGameScript {
       .SetDelay(0.5f)
       .WaitForCompletion();
 
-    var _answerRandom = new Randomizer((System.Array)_picturePrefab.children, false);
+    var _answerRandom = new Randomizer(_picturePrefab.children, false);
     // Both row pictures are blocked so the third answer is a distractor different from them.
-    _answerRandom.randomRule.addBlock((int)_spawnedPictures[0].CurrentChildIndex);
-    _answerRandom.randomRule.addBlock((int)_spawnedPictures[1].CurrentChildIndex);
+    _answerRandom.randomRule.addBlock(_spawnedPictures[0].CurrentChildIndex);
+    _answerRandom.randomRule.addBlock(_spawnedPictures[1].CurrentChildIndex);
 
     var _answersIndexes = new int[] {
-      (int)_spawnedPictures[0].CurrentChildIndex,
-      (int)_spawnedPictures[1].CurrentChildIndex,
+      _spawnedPictures[0].CurrentChildIndex,
+      _spawnedPictures[1].CurrentChildIndex,
       _answerRandom.getRandom()
     };
 
@@ -129,7 +129,6 @@ public class ChooseCorectPictureForLogicString : FendeTo_MainGameScript {
     var _index = 0;
     // Lazy LINQ: the pictures are instantiated only as the foreach enumerates, exactly once.
     var _spawnPictures = _answerPositions
-      .Cast<Transform>()
       .Select(p => new { picture = Instantiate(_picturePrefab, p.position, transform.rotation), position = p })
       .Select(a => a.picture);
 

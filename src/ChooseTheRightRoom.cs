@@ -130,7 +130,7 @@ public class ChooseTheRightRoom : FendeTo_MainGameScript
             Destroy(_currentImage.gameObject);
         }
 
-        _currentImage = Instantiate(_imagePrefab) as ObjectSequence;
+        _currentImage = Instantiate(_imagePrefab);
         _currentImage.setCurrentChildIndex(qIndex);
 
         ObjectSequence currentImageObject = _currentImage.GetSavedComponentAt<ObjectSequence>(qIndex);
@@ -154,10 +154,10 @@ public class ChooseTheRightRoom : FendeTo_MainGameScript
 
         _rooms = new ObjectSequence[]
         {
-            Instantiate(_roomPrefab, _roomPositions[0].position,Quaternion.identity) as ObjectSequence,
-            Instantiate(_roomPrefab, _roomPositions[1].position,Quaternion.identity) as ObjectSequence,
-            Instantiate(_roomPrefab, _roomPositions[2].position,Quaternion.identity) as ObjectSequence,
-            Instantiate(_roomPrefab, _roomPositions[3].position,Quaternion.identity) as ObjectSequence,
+            Instantiate(_roomPrefab, _roomPositions[0].position,Quaternion.identity),
+            Instantiate(_roomPrefab, _roomPositions[1].position,Quaternion.identity),
+            Instantiate(_roomPrefab, _roomPositions[2].position,Quaternion.identity),
+            Instantiate(_roomPrefab, _roomPositions[3].position,Quaternion.identity),
         };
 
         _originalRoomPositions = new Vector3[_roomPositions.Length];

@@ -117,7 +117,7 @@ public class CraftsmenGame : FendeTo_MainGameScript {
                     target.GetComponent<CraftsmenObject>().SetColored();
                     
                     ObjectSequence[] remaining = _spawnedItems.Where(x => x != root).ToArray();
-                    StartCoroutine(DoFade(remaining.ToArray(), 0, false));
+                    StartCoroutine(DoFade(remaining, 0, false));
                     
                     _lastClicked = target;
                 } else {

@@ -55,7 +55,7 @@ public class FruitJoinGame : FendeTo_MainGameScript {
     _fsScreen = FadeScreen.CreateFadeScreen(FadeState.INVISIBLE, "foreground99");
     _fsScreen.FadeEvent += OnFadeDone;
 
-    _fruitDefinitionRandomnes = new Randomizer((System.Array)_fruitDefintion, false);
+    _fruitDefinitionRandomnes = new Randomizer(_fruitDefintion, false);
 
     PutQ();
   }

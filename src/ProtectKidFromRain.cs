@@ -86,7 +86,7 @@ public class ProtectKidFromRain : FendeTo_MainGameScript
         for (int i = 0; i < _spawnPoints.Length; i++)
         {
             var point = _spawnPoints[i];
-            Kid k = Instantiate(_kidPrefab) as Kid;
+            Kid k = Instantiate(_kidPrefab);
             k._kidID = i;
 
             k._kidSequence.setCurrentChildIndex(_kidRandom.getRandom());
@@ -134,7 +134,7 @@ public class ProtectKidFromRain : FendeTo_MainGameScript
         _lastTarget = null;
 
         _lightningActive = true;
-        Transform lightning = Instantiate(_lightningPrefab, cloud.transform) as Transform;
+        Transform lightning = Instantiate(_lightningPrefab, cloud.transform);
         // The last drawn cloud index is the kid ID the lightning hits; null if there are more
         // clouds than kids.
         var target = _spawnedKids.Where(x => x._kidID == _lightningCloudRandom.randomRule.getLastBlock()).FirstOrDefault();

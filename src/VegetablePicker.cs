@@ -54,7 +54,7 @@ public class VegetablePicker : FendeTo_MainGameScript {
 
         // The randomizer is built over the first vegetable sequence's children, so every vegetable
         // sequence must have at least as many children for the drawn indices to fit.
-        rndVegetables = new Randomizer((System.Array)vegetablesSequences[0].children, true);
+        rndVegetables = new Randomizer(vegetablesSequences[0].children, true);
 
         foreach (var checkButton in checkButtons)
         {
@@ -141,7 +141,7 @@ public class VegetablePicker : FendeTo_MainGameScript {
 
             // A null result means a vegetable of another kind is marked; the null-conditional
             // comparison then fails and the answer counts as wrong.
-            var _checkedVegetablesCount = GetCheckedVegetablesCount((int) vegetablesSequences[_checkButtonIndex].CurrentChildIndex);
+            var _checkedVegetablesCount = GetCheckedVegetablesCount(vegetablesSequences[_checkButtonIndex].CurrentChildIndex);
 
             // Number index 2 requires exactly 3 marked vegetables of the asked kind.
             if (_checkedVegetablesCount?.Count == numbersSequences[_checkButtonIndex].CurrentChildIndex + 1)
