@@ -82,8 +82,7 @@ public class AnimalsSortGame : FendeTo_MainGameScript {
                     _bubble.GetComponent<SpriteRenderer>().DOFade(0, 1f);
                     // Destroyed just after the 1 second fade so the fade can finish.
                     Destroy(_bubble.gameObject, 1.1f);
-                    ParticleSystemCleaner tempObj=Instantiate(_starsFX, target.transform.position, transform.rotation);
-                    tempObj.ParticleSystemDone += EffectDone;
+                    Instantiate(_starsFX, target.transform.position, transform.rotation).ParticleSystemDone += EffectDone;
                     Debug.Log("Good!");
                 } else {
                     // Only a repeat click on the same wrong area is ignored; a wrong click

@@ -173,7 +173,7 @@ public class ClickTheCorrectArea : FendeTo_MainGameScript
                     die(0);
                 }
 
-                _badFXSoundclip.Play();;
+                _badFXSoundclip.Play();
                 _lastTarget = target;
                 Debug.Log("Bad. LOL");
             }

@@ -75,14 +75,13 @@ public class CraftsmenGame : FendeTo_MainGameScript {
             Randomizer tempRandomizer = new Randomizer(targetSprActive.children);
             targetSprActive.setCurrentChildIndex(tempRandomizer.getRandom());
             targetSprActive.CurrentChild.AddComponent<MouseEventSystem>().MouseEvent += OnItemClick;
-            int closureI = i;
             // Tweens from off screen at x 13 to the slot; the small delay staggers the items by
             // slot order.
             tempSpawned.transform.DOMove(tempSpawned.transform.position, 1f, false).
                 From(13, true, false).
                 From(new Vector3(13, tempSpawned.transform.position.y), true
                 , false).SetEase(Ease.OutExpo).
-                SetDelay(closureI * 0.01f);
+                SetDelay(i * 0.01f);
             _spawnedItems.Add(tempSpawned);
         }
         _craftsmen.setCurrentChildIndex(targetJob);
@@ -111,8 +110,7 @@ public class CraftsmenGame : FendeTo_MainGameScript {
                     _canClick= false;
                     root.transform.DOMove(_tempCenterPosition.position, 0.5f, false).OnComplete(() => {
                         _goodFXSoundclip.Play();
-                        ParticleSystemCleaner tempObj = Instantiate(_starsFX, target.transform.position, transform.rotation);
-                        tempObj.ParticleSystemDone += EffectDone;
+                        Instantiate(_starsFX, target.transform.position, transform.rotation).ParticleSystemDone += EffectDone;
                     });
                     target.GetComponent<CraftsmenObject>().SetColored();
                     

@@ -91,9 +91,7 @@ public class FendeTo_CapButton : MonoBehaviour {
         {
 
             // play the intro
-            MovieConfig.MovieType introType = MovieConfig.MovieType.NORMAL;
-
-            MovieConfig.Create("intro.mp4", "Interface", "Interface", true, true, false, false, false, introType, false);
+            MovieConfig.Create("intro.mp4", "Interface", "Interface", true, true, false, false, false, MovieConfig.MovieType.NORMAL, false);
 
             // The intro is played through a navigation event rather than by loading VideoPlayer
             // directly.

@@ -191,11 +191,9 @@ public class FindTheRightSquarel : FendeTo_MainGameScript
         squarrelMouseOver.spriteRenderer = spriteRenderer;
         squarrelMouseOver.canMouseOver = canMouseOver;
 
-        Color tmpColor = spriteRenderer.color;
         // The old color is overwritten entirely; only the alpha argument survives.
-        tmpColor = color;
-        tmpColor.a = alpha;
+        color.a = alpha;
 
-        spriteRenderer.color = tmpColor;
+        spriteRenderer.color = color;
     }
 }

@@ -123,11 +123,9 @@ public class Fridge : FendeTo_MainGameScript
     void FadeItem(ObjectSequence objectToFade, float fadeAmount, Color col)
     {
         SpriteRenderer rend = objectToFade.CurrentChild.GetComponent<SpriteRenderer>();
-        Color tempColor = rend.color;
         // Only the given colour is used, with alpha set to fadeAmount.
-        tempColor = col;
-        tempColor.a = fadeAmount;
-        rend.color = tempColor;
+        col.a = fadeAmount;
+        rend.color = col;
     }
 
     private void ItemsClicked(ObjectSequence target, MouseEventType type)

@@ -154,7 +154,7 @@ public class FruitJoinGame : FendeTo_MainGameScript {
         _goodFXSoundclip.Play();
 
         //FX For each fruit
-        var _starsLeft =  Instantiate(_starsFX, _firstFruitSelectedCache.transform.position, Quaternion.identity);
+        Instantiate(_starsFX, _firstFruitSelectedCache.transform.position, Quaternion.identity);
         var _starsRight = Instantiate(_starsFX, _firstFruitSecondCache.transform.position, Quaternion.identity);
 
         // Only one effect reports back, so EffectDone runs once per pair.

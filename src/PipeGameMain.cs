@@ -65,9 +65,7 @@ public class PipeGameMain : FendeTo_MainGameScript
             Destroy(_pipeLevel.gameObject);            
         }
 
-        PipeLevel pipeLevel = _pipeLevels[_currentLevelIndex];
-
-        _pipeLevel = Instantiate(pipeLevel);
+        _pipeLevel = Instantiate(_pipeLevels[_currentLevelIndex]);
         _pipeLevel.gameObject.SetActive(true);
         _pipeLevel.OnPathCheck += OnPathCheck;
         _pipeLevel.OnPipeClick += OnPipeClick;

@@ -27,8 +27,7 @@ public class PipeLevel : MonoBehaviour {
     // Awake, so the grid is scrambled and OnCheck heard before the target point's Start checks it.
     private void Awake() {
         foreach (var target in _atachedGrid) {
-            PipeElementEvent pElEvent = target.gameObject.AddComponent<PipeElementEvent>();
-            pElEvent.MouseEvent += PipeClick;
+            target.gameObject.AddComponent<PipeElementEvent>().MouseEvent += PipeClick;
             // Each piece starts turned by 0, 90, 180 or 270 degrees, since Random.Range with ints
             // excludes the upper bound 4.
             target.transform.set2DRotation(target.transform.get2DRotation() + 90 * Random.Range(0, 4));

@@ -77,8 +77,7 @@ public class SensoryOrgansRecognitionGame : FendeTo_MainGameScript {
                     Debug.Log("GOOD!");
                     _goodFXSoundclip.Play();
                     _spawnedPicture.GetComponent<SpriteRenderer>().DOFade(0, 1).SetDelay(0.5f);
-                    ParticleSystemCleaner tempObj=Instantiate(_starsFX, _spawnedPicture.transform.position,transform.rotation);
-                    tempObj.ParticleSystemDone += EffectDone;
+                    Instantiate(_starsFX, _spawnedPicture.transform.position,transform.rotation).ParticleSystemDone += EffectDone;
                     return;
                 }
                 if (_clickedTargets.Contains(target)) { return; }
