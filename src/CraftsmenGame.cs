@@ -54,9 +54,9 @@ public class CraftsmenGame : FendeTo_MainGameScript {
         int targetJob = _jobRandom.getRandom();
         // A fresh randomizer with the asked trade blocked supplies the three other tools, so the
         // right tool appears only once among the four.
-        Randomizer tempDefRandomizer = new Randomizer(_craftsmenItem.children);
-        tempDefRandomizer.randomRule.addBlock(targetJob);
-        int[] tools = new int[] { targetJob, tempDefRandomizer.getRandom(), tempDefRandomizer.getRandom(), tempDefRandomizer.getRandom() };
+        Randomizer otherToolsRandomizer = new Randomizer(_craftsmenItem.children);
+        otherToolsRandomizer.randomRule.addBlock(targetJob);
+        int[] tools = new int[] { targetJob, otherToolsRandomizer.getRandom(), otherToolsRandomizer.getRandom(), otherToolsRandomizer.getRandom() };
         // Shuffled so the right tool does not always land in the first spawn slot.
         ArrayUtils.randomize(ref tools);
         if (_spawnedItems != null && _spawnedItems.Count>0) {
@@ -71,10 +71,10 @@ public class CraftsmenGame : FendeTo_MainGameScript {
             ObjectSequence tempSpawned = Instantiate(_craftsmenItem);
             tempSpawned.transform.position = _spawnPositions[i].position;
             tempSpawned.setCurrentChildIndex(tools[i]);
-            ObjectSequence targetSprActive = tempSpawned.CurrentChild.GetComponent<ObjectSequence>();
-            Randomizer tempRandomizer = new Randomizer(targetSprActive.children);
-            targetSprActive.setCurrentChildIndex(tempRandomizer.getRandom());
-            targetSprActive.CurrentChild.AddComponent<MouseEventSystem>().MouseEvent += OnItemClick;
+            ObjectSequence toolSprites = tempSpawned.CurrentChild.GetComponent<ObjectSequence>();
+            Randomizer tempRandomizer = new Randomizer(toolSprites.children);
+            toolSprites.setCurrentChildIndex(tempRandomizer.getRandom());
+            toolSprites.CurrentChild.AddComponent<MouseEventSystem>().MouseEvent += OnItemClick;
             // Tweens from off screen at x 13 to the slot; the small delay staggers the items by
             // slot order.
             tempSpawned.transform.DOMove(tempSpawned.transform.position, 1f, false).

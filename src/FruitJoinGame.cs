@@ -136,7 +136,7 @@ public class FruitJoinGame : FendeTo_MainGameScript {
         Debug.Log("GOOD!");
 
         var _firstFruitSelectedCache = _firstFruitSelected;
-        var _firstFruitSecondCache = _secondFruitSelected;
+        var _secondFruitSelectedCache = _secondFruitSelected;
 
         Focus(_firstFruitSelected, false); //Remove focus 
         Focus(_secondFruitSelected, false); //Remove focus
@@ -145,8 +145,8 @@ public class FruitJoinGame : FendeTo_MainGameScript {
         _secondFruitSelected = null;
 
         // The piece whose name holds "jumatate" stays put and the other one moves onto it.
-        Transform _fruitToMove = _firstFruitSelectedCache.name.Contains("jumatate") ? _firstFruitSecondCache.transform : _firstFruitSelectedCache.transform;
-        Transform _fruitTarget = _fruitToMove == _firstFruitSelectedCache.transform ? _firstFruitSecondCache.transform : _firstFruitSelectedCache.transform;
+        Transform _fruitToMove = _firstFruitSelectedCache.name.Contains("jumatate") ? _secondFruitSelectedCache.transform : _firstFruitSelectedCache.transform;
+        Transform _fruitTarget = _fruitToMove == _firstFruitSelectedCache.transform ? _secondFruitSelectedCache.transform : _firstFruitSelectedCache.transform;
 
         //Moving Animation
         _fruitToMove.DOMove(_fruitTarget.position, 0.5f).SetEase(Ease.Linear);
@@ -155,20 +155,20 @@ public class FruitJoinGame : FendeTo_MainGameScript {
 
         //FX For each fruit
         Instantiate(_starsFX, _firstFruitSelectedCache.transform.position, Quaternion.identity);
-        var _starsRight = Instantiate(_starsFX, _firstFruitSecondCache.transform.position, Quaternion.identity);
+        var _starsRight = Instantiate(_starsFX, _secondFruitSelectedCache.transform.position, Quaternion.identity);
 
         // Only one effect reports back, so EffectDone runs once per pair.
         _starsRight.ParticleSystemDone += EffectDone;
 
         //Despawn logic
         _firstFruitSelectedCache.GetComponent<MouseEventSystem>().MouseEvent -= OnFruitClick;
-        _firstFruitSecondCache.GetComponent<MouseEventSystem>().MouseEvent -= OnFruitClick;
+        _secondFruitSelectedCache.GetComponent<MouseEventSystem>().MouseEvent -= OnFruitClick;
         // The list shrinks per match; reaching zero in EffectDone signals the end of the round.
         _spawnedFruits.Remove(_firstFruitSelectedCache);
-        _spawnedFruits.Remove(_firstFruitSecondCache);
+        _spawnedFruits.Remove(_secondFruitSelectedCache);
         // The 0.55 s delay lets the 0.5 s move finish before destruction.
         Destroy(_firstFruitSelectedCache, 0.55f);
-        Destroy(_firstFruitSecondCache, 0.55f);
+        Destroy(_secondFruitSelectedCache, 0.55f);
       }
       else {
         Focus(_firstFruitSelected, false);

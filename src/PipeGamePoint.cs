@@ -115,10 +115,10 @@ public class PipeGamePoint : MonoBehaviour
             // Only direct grid neighbours of the last pipe are searched, in getNeighbors order.
             GridPoint[] nearestNeighbors = _atachedGrid.getNeighbors(_atachedGrid.getPositionOfDirectChild(pipeRouteList[lastPipeIndex]),false);
 
-            PipePathCollision pathhh = CheckCollisions(lastCollider, nearestNeighbors);
+            PipePathCollision pathCollision = CheckCollisions(lastCollider, nearestNeighbors);
 
             //if no collision found, something fucked up!
-            if (pathhh == null)
+            if (pathCollision == null)
             {
                 isComplete = true;
                 Debug.Log("Path terminates wrong:" + pipeRouteList[lastPipeIndex]);
@@ -128,17 +128,17 @@ public class PipeGamePoint : MonoBehaviour
             else
             {
                 // The matched opening is the next pipe's entry and feeds the next exit lookup.
-                lastCollider = pathhh.collider;
-                pipeRouteList.Add(pathhh.target.parentElement);
-                path.Add(pathhh.collider.transform.position);
-                int start = System.Array.IndexOf(endPoints, pathhh.target.parentElement);
+                lastCollider = pathCollision.collider;
+                pipeRouteList.Add(pathCollision.target.parentElement);
+                path.Add(pathCollision.collider.transform.position);
+                int endPointIndex = System.Array.IndexOf(endPoints, pathCollision.target.parentElement);
 
-                if (start != -1)
+                if (endPointIndex != -1)
                 {
 
                     // A pipe found in endPoints ends the walk only if its active pipe overlaps
                     // endPoint; otherwise the walk goes on.
-                    if (endPoints[start].activePipe.getColision(endPoint) != null)
+                    if (endPoints[endPointIndex].activePipe.getColision(endPoint) != null)
                     {
 
                         isComplete = true;
@@ -259,7 +259,7 @@ public class PipeGamePoint : MonoBehaviour
 
     PipeElement[] GetPipes(PipeType pipeType)
     {
-        List<PipeElement> types = new List<PipeElement>();
+        List<PipeElement> pipes = new List<PipeElement>();
 
         // When no grid is assigned, it is taken from the level manager's children.
         if (_atachedGrid == null)
@@ -269,10 +269,10 @@ public class PipeGamePoint : MonoBehaviour
         foreach (PipeElement element in _atachedGrid)
         {
             if (element._type == pipeType)
-                types.Add(element);
+                pipes.Add(element);
         }
 
-        return types.ToArray();
+        return pipes.ToArray();
     }
 
 

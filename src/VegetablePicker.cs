@@ -93,9 +93,9 @@ public class VegetablePicker : FendeTo_MainGameScript {
         DoAsk();
     }
 
-    private void HideNumberOrVegetable(ObjectSequence objectToFade, bool active)
+    private void HideNumberOrVegetable(ObjectSequence numberOrVegetable, bool active)
     {
-        objectToFade.gameObject.SetActive(active);
+        numberOrVegetable.gameObject.SetActive(active);
     }
 
     private void DoAsk()
@@ -141,10 +141,10 @@ public class VegetablePicker : FendeTo_MainGameScript {
 
             // A null result means a vegetable of another kind is marked; the null-conditional
             // comparison then fails and the answer counts as wrong.
-            var _checkedVegetablesCount = GetCheckedVegetablesCount(vegetablesSequences[_checkButtonIndex].CurrentChildIndex);
+            var _checkedVegetables = GetCheckedVegetables(vegetablesSequences[_checkButtonIndex].CurrentChildIndex);
 
             // Number index 2 requires exactly 3 marked vegetables of the asked kind.
-            if (_checkedVegetablesCount?.Count == numbersSequences[_checkButtonIndex].CurrentChildIndex + 1)
+            if (_checkedVegetables?.Count == numbersSequences[_checkButtonIndex].CurrentChildIndex + 1)
             {
                 canClick = false;
 
@@ -152,7 +152,7 @@ public class VegetablePicker : FendeTo_MainGameScript {
                 _goodFXSoundclip.Play();
 
                 girlSequence.setCurrentChildIndex(1);
-                foreach (var clickedVegetable in _checkedVegetablesCount)
+                foreach (var clickedVegetable in _checkedVegetables)
                 {
                     clickedVegetable.transform.GetChild(0).gameObject.SetActive(false);
 
@@ -218,9 +218,9 @@ public class VegetablePicker : FendeTo_MainGameScript {
     /// Returns the marked vegetables of the given kind, or null as soon as any mark belongs to
     /// another kind.
     /// </summary>
-    private List<GameObject> GetCheckedVegetablesCount(int goodVegetableIndex)
+    private List<GameObject> GetCheckedVegetables(int goodVegetableIndex)
     {
-        var _checkedVegetablesCount = new List<GameObject>();
+        var _checkedVegetables = new List<GameObject>();
 
         for (int i = 0; i < vegetables.Length; i++)
         {
@@ -233,11 +233,11 @@ public class VegetablePicker : FendeTo_MainGameScript {
                         return null;
                     }
 
-                    _checkedVegetablesCount.Add(vegetables[i][j]);
+                    _checkedVegetables.Add(vegetables[i][j]);
                 }
             }
         }
 
-        return _checkedVegetablesCount;
+        return _checkedVegetables;
     }
 }
