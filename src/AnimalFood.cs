@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 using EduUtils.Events;
@@ -156,7 +157,7 @@ public class AnimalFood : FendeTo_MainGameScript
                 {
                     canClick = false;
                     Debug.Log("END GAME BAD!");
-                    die(0);
+                    die(GOOD_BAD.BAD);
                 }
                 _badFXSoundclip.Play();
                 Debug.Log("Bad click!");
@@ -170,7 +171,7 @@ public class AnimalFood : FendeTo_MainGameScript
         if (usedFoodIndexes.Count >= foodTypeButtons.Length * this.toAskPerFoodType)
         {
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die(GOOD_BAD.GOOD);
             return;
         }
         // The food moves up and out before the next question drops it in again.

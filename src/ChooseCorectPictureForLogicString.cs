@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using DG.Tweening;
+using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Visual;
@@ -196,7 +197,7 @@ public class ChooseCorectPictureForLogicString : FendeTo_MainGameScript {
         if(_lifeHud.decreaseLifes() <= 0) {
           _canClick = false;
           Debug.Log("GAME LOST!");
-          die(0);
+          die(GOOD_BAD.BAD);
           return;
         }
 
@@ -218,7 +219,7 @@ public class ChooseCorectPictureForLogicString : FendeTo_MainGameScript {
 
     if(_asked >= _toAsk) {
       Debug.Log("GAME DONE!");
-      die(1);
+      die(GOOD_BAD.GOOD);
     }
     else {
       // Fade to visible triggers Clear and then invisible triggers regeneration, both through

@@ -1,4 +1,5 @@
 using UnityEngine;
+using EduUtils;
 using EduUtils.GameUtil;
 using System;
 using EduUtils.Events;
@@ -220,7 +221,7 @@ public class ChooseTheRightRoom : FendeTo_MainGameScript
                 {
                     _canClick = false;
                     Debug.Log("GAME LOST!");
-                    die(0);
+                    die(GOOD_BAD.BAD);
                     return;
                 }
 
@@ -268,7 +269,7 @@ public class ChooseTheRightRoom : FendeTo_MainGameScript
         if (_asked >= _toAsk)
         {
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die(GOOD_BAD.GOOD);
             return;
         }
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
+using EduUtils;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
@@ -170,7 +171,7 @@ public class ClickTheCorrectArea : FendeTo_MainGameScript
                 {
                     _canClick = false;
                     Debug.Log("LOOSER!");
-                    die(0);
+                    die(GOOD_BAD.BAD);
                 }
 
                 _badFXSoundclip.Play();
@@ -185,12 +186,12 @@ public class ClickTheCorrectArea : FendeTo_MainGameScript
         if (!_questionRandom.randomRule.hasNumbersLeft())
         {
             // _asked counts finished pictures, this one included, so _toAsk pictures are played
-            // before die(1).
+            // before die(GOOD_BAD.GOOD).
             _asked++;
             if (_asked >= _toAsk)
             {
                 Debug.Log("END GAME GOOD!");
-                die(1);
+                die(GOOD_BAD.GOOD);
             }
             else
             {

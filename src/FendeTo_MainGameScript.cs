@@ -1,3 +1,4 @@
+using EduUtils;
 using EduUtils.Interface;
 using EduUtils.Interface.Navigation;
 using UnityEngine;
@@ -23,7 +24,7 @@ public class FendeTo_MainGameScript : MonoBehaviour
         // For example, scene "cap2game1" with state 1 gives "c2o1g.mp4"; any other state gives the
         // "b" file.
         string capIndex = SceneManager.GetActiveScene().name.Replace("cap", "").Replace("game", "");
-        MovieConfig.Create("c" + capIndex[0].ToString() + "o" + capIndex[1].ToString() + (state == 1? "g" : "b") + ".mp4", "Interface", SceneManager.GetActiveScene().name, true, true, true, true, false, MovieConfig.MovieType.NORMAL, true);
+        MovieConfig.Create("c" + capIndex[0].ToString() + "o" + capIndex[1].ToString() + (state == GOOD_BAD.GOOD ? "g" : "b") + ".mp4", "Interface", SceneManager.GetActiveScene().name, true, true, true, true, false, MovieConfig.MovieType.NORMAL, true);
         Navigator.getInstance().LoadLevel("VideoPlayer");
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Visual;
@@ -153,7 +154,7 @@ public class FindTheRightSquarel : FendeTo_MainGameScript
 
                                 print("END GAME BAD!");
 
-                                die(0);
+                                die(GOOD_BAD.BAD);
                             }
 
                             _badFXSoundclip.Play();
@@ -173,7 +174,7 @@ public class FindTheRightSquarel : FendeTo_MainGameScript
         if (this.asked >= this.toAsk)
         {
             print("END GAME GOOD!");
-            die(1);
+            die(GOOD_BAD.GOOD);
         }
         else
         {

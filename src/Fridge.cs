@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using EduUtils;
 using EduUtils.Visual;
 using EduUtils.Events;
 using EduUtils.GameUtil;
@@ -167,7 +168,7 @@ public class Fridge : FendeTo_MainGameScript
                 {
                     canClick = false;
                     Debug.Log("END GAME BAD!");
-                    die(0);
+                    die(GOOD_BAD.BAD);
                 }
                 _badFXSoundclip.Play();
                 Debug.Log("Bad click!");
@@ -188,7 +189,7 @@ public class Fridge : FendeTo_MainGameScript
             if (currentProductsIndex >= itemsParents.Length)
             {
                 Debug.Log("END GAME GOOD!");
-                die(1);
+                die(GOOD_BAD.GOOD);
             }
             else
             {

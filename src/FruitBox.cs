@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 using EduUtils.Events;
@@ -167,7 +168,7 @@ public class FruitBox : FendeTo_MainGameScript
                 {
                     canClick = false;
                     Debug.Log("END GAME BAD!");
-                    die(0);
+                    die(GOOD_BAD.BAD);
                 }
                 _badFXSoundclip.Play();
                 Debug.Log("Bad click!");
@@ -184,7 +185,7 @@ public class FruitBox : FendeTo_MainGameScript
         if (!rndFruitsParent.randomRule.hasNumbersLeft())
         {
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die(GOOD_BAD.GOOD);
             return;
         }
 

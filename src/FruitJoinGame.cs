@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Visual;
@@ -182,7 +183,7 @@ public class FruitJoinGame : FendeTo_MainGameScript {
         Debug.Log("Bad!");
         // A failed pair costs one life whatever the fruits.
         if(_lifeHud.decreaseLifes() <= 0) {
-          die(0);
+          die(GOOD_BAD.BAD);
         }
       }
     }
@@ -193,7 +194,7 @@ public class FruitJoinGame : FendeTo_MainGameScript {
       _asked++;
       if (_asked >= _toAsk) {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die(GOOD_BAD.GOOD);
       }
       else {
         _fsScreen.FadeInOut(0.7f, 0.5f);

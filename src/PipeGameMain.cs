@@ -1,4 +1,5 @@
 using DG.Tweening;
+using EduUtils;
 using EduUtils.Events;
 using EduUtils.General;
 using EduUtils.Sound;
@@ -113,12 +114,12 @@ public class PipeGameMain : FendeTo_MainGameScript
         }
         else
         {
-            // A wrong route costs a life; at zero, both click gates close before die(0).
+            // A wrong route costs a life; at zero, both click gates close before die(GOOD_BAD.BAD).
             if (_lifeHud.decreaseLifes() <= 0)
             {
                 _pipeLevel.canClick = false;
                 canClick = false;
-                die(0);
+                die(GOOD_BAD.BAD);
             }
             CancelInvoke("ResetBubu");
             bubu.setCurrentChildIndex(1);
@@ -145,7 +146,7 @@ public class PipeGameMain : FendeTo_MainGameScript
         if (_currentLevelIndex>=_pipeLevels.Length)
         {
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die(GOOD_BAD.GOOD);
             return;
         }
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Visual;
@@ -234,7 +235,7 @@ public class ProtectKidFromRain : FendeTo_MainGameScript
             _canClick = false;
             Debug.Log("GAME LOST!");
             StopCoroutine(_cloudLightningCoroutine);
-            die(0);
+            die(GOOD_BAD.BAD);
             return;
         }
         _lastTarget = target;
@@ -262,7 +263,7 @@ public class ProtectKidFromRain : FendeTo_MainGameScript
             {
                 StopCoroutine(_cloudLightningCoroutine);
                 Debug.Log("GAME DONE!");
-                die(1);
+                die(GOOD_BAD.GOOD);
                 return;
             }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 using EduUtils.Events;
@@ -167,7 +168,7 @@ public class VegetablePicker : FendeTo_MainGameScript {
             }
             else
             {
-                // On the last life die(0) is called, but the bad sound and sad pose below still
+                // On the last life die(GOOD_BAD.BAD) is called, but the bad sound and sad pose below still
                 // run.
                 if (lifeHUD.decreaseLifes() <= 0)
                 {
@@ -175,7 +176,7 @@ public class VegetablePicker : FendeTo_MainGameScript {
 
                     Debug.Log("END GAME BAD!");
 
-                    die(0);
+                    die(GOOD_BAD.BAD);
                 }
 
                 // Locks the check button until the child changes a mark, so a single wrong state
@@ -202,7 +203,7 @@ public class VegetablePicker : FendeTo_MainGameScript {
         if (currentVegetablesToAsk >= numbersSequences.Length)
         {
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die(GOOD_BAD.GOOD);
         }
         else
         {
